@@ -14,6 +14,10 @@ public class BarcodeTests
         string file = Path.Combine(folder, "qr.png");
         Assert.Equal(file, barcode.BarcodeGenerate("hello QR", file, 12, 200, 200, false, 2));
         Assert.Equal("hello QR", barcode.ReadBarcode(file));
+
+        string oneD = Path.Combine(folder, "1d.png");
+        Assert.Equal(oneD, barcode.BarcodeGenerate("hello 1D", oneD, 22, 100, 300, false, 10));
+        Assert.Equal("hello 1D", barcode.ReadBarcode(oneD));
     }
 
     [Fact]

@@ -147,7 +147,7 @@ namespace ZxingBarcode
                         bw.Format = ZXing.BarcodeFormat.PHARMA_CODE;
                         break;
 									case 22:
-										bw.Format = ZXing.BarcodeFormat.CODABAR | ZXing.BarcodeFormat.CODE_39 | ZXing.BarcodeFormat.CODE_93 | ZXing.BarcodeFormat.CODE_128 | ZXing.BarcodeFormat.EAN_8 | ZXing.BarcodeFormat.EAN_13 | ZXing.BarcodeFormat.ITF | ZXing.BarcodeFormat.RSS_14 | ZXing.BarcodeFormat.RSS_EXPANDED | ZXing.BarcodeFormat.UPC_A | ZXing.BarcodeFormat.UPC_E;//61918
+										bw.Format = ZXing.BarcodeFormat.CODE_128;//a writer encodes one format: CODE_128 takes any text
 										break;
 								 
 
