@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using ZXing;
 using ZXing.Common;
-using ContractGuids = ZxingBarcode.ContractGuids;
 
 namespace ZxingBarcode
 {
@@ -64,7 +63,7 @@ namespace ZxingBarcode
 				}
 				else
 				{
-					return barcodeResult.Text.ToString();
+					return barcodeResult.Text;
 				}
 
 			}
